@@ -61,11 +61,10 @@ namespace Microsoft.Office.Interop.Word
         public Application Application { get; }
         public Window ActiveWindow { get; } = new Window();
 
-        /// <summary>Writes the table (or, without one, the text) as plain text, one line a row, cells tab-separated.</summary>
+        /// <summary>Writes the table as plain text, one line a row, cells tab-separated.</summary>
         public void SaveAs2(object FileName, params object[] options)
         {
-            IEnumerable<string> lines = Table == null ? Text.Split('\n') : Table.Select(row => string.Join("\t", row));
-            File.WriteAllLines((string)FileName, lines);
+            File.WriteAllLines((string)FileName, Table.Select(row => string.Join("\t", row)));
         }
 
         public void Close(params object[] options)
