@@ -36,7 +36,7 @@ namespace TorbeRix.Tests
     {
     }
 
-    /// <summary>Each test starts and ends with no wizard keys in the registry and an empty selection.</summary>
+    /// <summary>Each test starts and ends with no wizard keys in the registry, an empty selection and no folder of its own.</summary>
     public abstract class AddInTest : IDisposable
     {
         protected const string WizardKey = @"Software\Gardevan\Wizard";
@@ -56,6 +56,8 @@ namespace TorbeRix.Tests
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Gardevan", false);
             Registry.LocalMachine.DeleteSubKeyTree(@"Software\Gardevan", false);
             Host.Outlook.Explorer.Selection.Clear();
+            if (Directory.Exists(Folder))
+                Directory.Delete(Folder, true);
         }
 
         protected static void SetWizardValue(RegistryKey root, string name, string value)
