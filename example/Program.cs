@@ -85,6 +85,7 @@ static class Program
         // The user clicks the button.
         Console.WriteLine("Clicking the button ({0})", action);
         ribbon.GetType().GetMethod(action).Invoke(ribbon, new object[] { control });
+        Console.WriteLine("Word instances left running: {0}", Microsoft.Office.Interop.Word.Application.Running);
         return 0;
     }
 }

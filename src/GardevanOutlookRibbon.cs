@@ -216,6 +216,7 @@ namespace TorbeRix
         public String OutlookSelectionCopy()
         {
             string strFileLocation = "";
+            Word.Application objNewWordApp = null;
 
             try
             {
@@ -223,7 +224,6 @@ namespace TorbeRix
 
                 // Get the collection of items selected in Outlook, and copy to a file
                 Outlook.Explorer objOutlookExplorer;
-                Word.Application objNewWordApp;
                 Word.Document objNewWordDoc;
 
                 objOutlookExplorer = m_oOutlookApplication.ActiveExplorer();
@@ -251,6 +251,7 @@ namespace TorbeRix
                     if (nSelectionCount > 0)
                     {
                         Outlook.ContactItem objContact = null;
+                        int nContactCount = 0;
                         String strText = "";
                         // Iterate the Contacts:
                         foreach (object item3 in selection3)
@@ -258,6 +259,7 @@ namespace TorbeRix
                             if (item3 is Outlook.ContactItem)
                             {
                                 objContact = (Outlook.ContactItem)item3;
+                                nContactCount++;
                                 // Each contact is one tab-separated line of 18 fields.
                                 // CRLFTabRemove keeps a stray CR, LF or tab inside a field from
                                 // splitting a row or shifting the columns.
@@ -321,7 +323,7 @@ namespace TorbeRix
                         // Now convert the Contacts text into a proper Table (only do this if there are Contacts)
                         objNewWordDoc.Application.Selection.ConvertToTable(
                             Microsoft.Office.Interop.Word.WdTableFieldSeparator.wdSeparateByTabs,
-                            nSelectionCount,
+                            nContactCount + 1, // the contacts and the header row
                             18,
                             System.Type.Missing,
                             Microsoft.Office.Interop.Word.WdTableFormat.wdTableFormatNone,
@@ -400,6 +402,17 @@ namespace TorbeRix
                 }
                 catch { }
             }
+            finally
+            {
+                // Quit the Word instance started above on every path; a document that a failure
+                // left open is not saved.
+                try
+                {
+                    if (objNewWordApp != null)
+                        objNewWordApp.Quit(Word.WdSaveOptions.wdDoNotSaveChanges, System.Type.Missing, System.Type.Missing);
+                }
+                catch { }
+            }
 
             // This runs on every path, because both catch blocks swallow their exceptions.
             System.Windows.Forms.Cursor.Current = Cursors.Default;
@@ -442,11 +455,12 @@ namespace TorbeRix
             // The buffer is 2048 + 12 = 2060 characters, but only 2048 is passed as the size, so
             // the component writes into a block a little larger than it is told.
             String strResult = new string(' ', nSize + 12);
+            IntPtr ptrResult = IntPtr.Zero;
             try
             {
                 // The component fills unmanaged memory, so the padded string is copied to the
                 // global heap first, and the result is read back from there.
-                IntPtr ptrResult = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(strResult);
+                ptrResult = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(strResult);
                 // The component takes the buffer address as a 64-bit integer.
                 long ptrLongResult = ptrResult.ToInt64();
 
@@ -456,15 +470,17 @@ namespace TorbeRix
 
                 // Convert the result and return it
                 strResult = System.Runtime.InteropServices.Marshal.PtrToStringAuto(ptrResult);
-
-                // Free up resources.
-                System.Runtime.InteropServices.Marshal.FreeHGlobal(ptrResult);
             }
             catch
             {
                 // On any failure the text is empty, so labels show blank and a registry lookup
                 // with an empty path finds nothing.
                 strResult = "";
+            }
+            finally
+            {
+                // Free up resources (nothing when the copy was never made).
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(ptrResult);
             }
 
             // Return the result
@@ -479,9 +495,9 @@ namespace TorbeRix
             {
                 Microsoft.Win32.RegistryKey rootKey = Microsoft.Win32.Registry.CurrentUser;
                 rootKey = rootKey.OpenSubKey(strPath);
-                // A missing subkey makes OpenSubKey return null, and a missing value makes
-                // GetValue return null. Either one throws here and is caught as an empty result.
-                strResult = rootKey.GetValue(strKey).ToString();
+                // A missing subkey makes OpenSubKey return null, which throws here and is caught as
+                // an empty result. A missing value gives an empty result, and the key is closed.
+                strResult = Convert.ToString(rootKey.GetValue(strKey));
                 rootKey.Close();
             }
             catch
@@ -497,7 +513,7 @@ namespace TorbeRix
                 {
                     Microsoft.Win32.RegistryKey rootKey = Microsoft.Win32.Registry.LocalMachine;
                     rootKey = rootKey.OpenSubKey(strPath);
-                    strResult = rootKey.GetValue(strKey).ToString();
+                    strResult = Convert.ToString(rootKey.GetValue(strKey));
                     rootKey.Close();
                 }
                 catch

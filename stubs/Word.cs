@@ -11,19 +11,30 @@ namespace Microsoft.Office.Interop.Word
     public enum WdTableFieldSeparator { wdSeparateByTabs }
     public enum WdTableFormat { wdTableFormatNone }
     public enum WdAutoFitBehavior { wdAutoFitFixed }
+    public enum WdSaveOptions { wdDoNotSaveChanges }
 
     public class Application
     {
         public Application()
         {
             Documents = new Documents(this);
+            Running++;
         }
+
+        /// <summary>How many instances were started and not quit: the Word processes left running.</summary>
+        public static int Running { get; private set; }
 
         public WdWindowState WindowState { get; set; }
         public bool ScreenUpdating { get; set; }
         public bool Visible { get; set; }
         public Documents Documents { get; }
         public Selection Selection { get; internal set; }
+
+        /// <summary>Ends this instance; a document still open is dropped unsaved.</summary>
+        public void Quit(params object[] options)
+        {
+            Running--;
+        }
     }
 
     public class Documents

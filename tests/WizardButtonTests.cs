@@ -3,6 +3,7 @@ using System.Linq;
 using Microsoft.Win32;
 using Xunit;
 using Outlook = Microsoft.Office.Interop.Outlook;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace TorbeRix.Tests
 {
@@ -20,8 +21,10 @@ namespace TorbeRix.Tests
             Outlook.ContactItem first = Contact("Ada", "Krohn");
             first.BusinessAddressStreet = "Suite 4\r\nFloor\t2";
             Host.Outlook.Explorer.Selection.AddRange(new object[] { first, "a mail", Contact("Liv", "Aasen") });
+            int wordRunning = Word.Application.Running;
 
             Assert.Null(CloseMessageBox(() => Host.Ribbon.OnGardevanWizardButtonAction(null)));
+            Assert.Equal(wordRunning, Word.Application.Running);
 
             string[] arguments = RecordedArguments(10000);
             Assert.Equal(new[] { "-Type", "3", "-FileName" }, arguments.Take(3));
@@ -49,8 +52,10 @@ namespace TorbeRix.Tests
 
             Host.Outlook.Explorer.CurrentFolder.DefaultMessageClass = "IPM.Contact";
             Host.Outlook.Explorer.Selection.Clear();
+            int wordRunning = Word.Application.Running;
             Assert.Equal("Gardevan Wizard", CloseMessageBox(() => file = Host.Ribbon.OutlookSelectionCopy()));
             Assert.Equal("", file);
+            Assert.Equal(wordRunning, Word.Application.Running);
             Assert.Equal("Gardevan Wizard", CloseMessageBox(() => Host.Ribbon.OnGardevanWizardButtonAction(null)));
             Assert.Null(RecordedArguments(1000));
         }
