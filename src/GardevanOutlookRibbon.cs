@@ -244,8 +244,8 @@ namespace TorbeRix
                     objNewWordDoc.ActiveWindow.WindowState = Word.WdWindowState.wdWindowStateMinimize;
                     objNewWordApp.Visible = true;
 
-                    Outlook.Selection selection3 = objOutlookExplorer.Selection;
-                    int nSelectionCount = selection3.Count;
+                    Outlook.Selection objSelection = objOutlookExplorer.Selection;
+                    int nSelectionCount = objSelection.Count;
                     // The count includes every selected item, but only ContactItem entries produce
                     // rows.
                     if (nSelectionCount > 0)
@@ -254,11 +254,11 @@ namespace TorbeRix
                         int nContactCount = 0;
                         String strText = "";
                         // Iterate the Contacts:
-                        foreach (object item3 in selection3)
+                        foreach (object objItem in objSelection)
                         {
-                            if (item3 is Outlook.ContactItem)
+                            if (objItem is Outlook.ContactItem)
                             {
-                                objContact = (Outlook.ContactItem)item3;
+                                objContact = (Outlook.ContactItem)objItem;
                                 nContactCount++;
                                 // Each contact is one tab-separated line of 18 fields.
                                 // CRLFTabRemove keeps a stray CR, LF or tab inside a field from
