@@ -195,8 +195,7 @@ namespace TorbeRix
         /// <returns></returns>
 		public String OnGardevanWizardButtonSuperTipGet(IRibbonControl control)
         {
-            String strSuperTip = WizardResourceTextGet(10011);
-			return strSuperTip;
+            return WizardResourceTextGet(10011);
         }
 
         /// <summary>
